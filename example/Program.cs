@@ -97,8 +97,4 @@ public static class exampleScenes {
 
 	// The player walks into the trigger: the host fires OnTriggerEnter.
 	public static void enter (GameObject target) => target.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
-
-	public static void run (float seconds) {
-		for (float end = Time.time + seconds; Time.time < end;) Engine.runFrame(frameTime);
-	}
 }

@@ -6,9 +6,8 @@ public class hideCursorOnStart : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {	
-		// The hide field is not read here. The cursor is always hidden and locked.
-		Cursor.visible = false;
-		Screen.lockCursor = true;
+		Cursor.visible = !hide;
+		Screen.lockCursor = hide;
 	}
 	
 	// Update is called once per frame

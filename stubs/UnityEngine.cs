@@ -185,7 +185,7 @@ namespace UnityEngine {
 
 		internal static void call (MonoBehaviour b, string method, params object[] args) {
 			MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (m != null && b) m.Invoke(b, args);
+			if (m != null && b) m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);
 		}
 
 		internal static void awake () {
@@ -240,6 +240,10 @@ namespace UnityEngine.SceneManagement {
 		public static Scene GetActiveScene () => new Scene(active);
 
 		public static void LoadScene (int sceneBuildIndex) {
+			if (sceneBuildIndex < 0) {
+				Debug.Log("Scene with build index " + sceneBuildIndex + " is not in the build and is not loaded");
+				return;
+			}
 			foreach (GameObject g in Engine.objects.Where(g => !g.kept)) {
 				g.destroyed = true;
 				g.components.ForEach(c => c.destroyed = true);
