@@ -31,7 +31,7 @@ while (!Application.quitCalled) {
 	if (Time.time - entered == 2) Debug.Log("looking at " + string.Join(", ", Physics.onCentreLine.Select(c => c.gameObject.name)) + ": cursor " + exampleScenes.cursor.GetComponent<RectTransform>().sizeDelta);
 }
 
-// Builds the exampleScenes as the inspector sets them up; the tests reuse it.
+// Builds the scenes as the inspector sets them up; the tests reuse it.
 public static class exampleScenes {
 	public const float frameTime = 0.125f;
 	public static int loads;
