@@ -65,9 +65,11 @@ public class jobTests {
 	public void globalValueOutlivesLoads () {
 		manager.setGlobalValue(7);
 		manager.loadFirstScene();
+		TextWriter stdout = System.Console.Out;
 		StringWriter log = new StringWriter();
 		System.Console.SetOut(log);
 		Object.FindObjectOfType<globalManager>().writeGlobalValue();
+		System.Console.SetOut(stdout);
 		Assert.Equal(7, Object.FindObjectOfType<globalManager>().getGlobalValue());
 		Assert.Contains("global value = 7", log.ToString());
 	}
