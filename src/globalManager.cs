@@ -96,8 +96,9 @@ public class globalManager : MonoBehaviour {
 		if(SceneManager.GetActiveScene().buildIndex > 0) { // don't do anything in main menu / beginning
 			// Only build indices 1 to 5 time out here. From index 6 up, the scene stays until
 			// something else loads.
-			if(SceneManager.GetActiveScene().buildIndex < 6 && Time.time - sceneStartTime > sceneTimeTotal(currentScene))  { 	// if we are not in the last (main) scene (through which we loop) and the scene time has elapsed, load the next one
+			if(SceneManager.GetActiveScene().buildIndex < 6)  { 	// if we are not in the last (main) scene (through which we loop), relink, and once the scene time has elapsed, load the next one
 			// if scene 1 was played, scene 4 gets linked in after it
+				bool timeUp = Time.time - sceneStartTime > sceneTimeTotal(currentScene);
 				bool load = false;
 				// This stays true until scene 1 plays again, so relinking repeats harmlessly. The
 				// loop 1→2→3→1 becomes 1→4→2→3→1, and load stops a second load this frame.
@@ -105,7 +106,7 @@ public class globalManager : MonoBehaviour {
 					linkScene(1,4);
 					linkScene(4,2);
 					load = true;
-				loadNextScene ();
+				if(timeUp) loadNextScene ();
 				} 
 				// After scene 4 has played, the loop becomes 1→4→2→5→3→1 and the times shrink.
 				if(scene[4].timesPlayed == 1) {
@@ -117,7 +118,7 @@ public class globalManager : MonoBehaviour {
 					scene[4].sceneTime = 9f;
 					scene[5].sceneTime = 5f;
 				}				
-				if (!load) {
+				if (!load && timeUp) {
 					loadNextScene();
 				}
 				

@@ -36,8 +36,12 @@ public class jobTests {
 		}
 		loads[9] = active;
 		Assert.Equal(new[] { 1, 2, 3, 1, 4, 2, 5, 3, 1, 4 }, loads);
-		Assert.Equal(new[] { 8f, 6, 16, 8, 8, 6, 5, 9, 5 }, times);
+		Assert.Equal(new[] { 8f, 6, 16, 8, 8, 5, 5, 9, 5 }, times);
 		Assert.Equal(new[] { 5f, 5, 9, 9, 5 }, new[] { 1, 2, 3, 4, 5 }.Select(i => manager.scene[i].sceneTime));
+		// A player who walks ends each scene by breathing, before its time is up; the loop grows all the same.
+		exampleScenes.start().loadFirstScene();
+		Input.axes["Vertical"] = 1;
+		Assert.Equal(new[] { 2, 3, 1, 4, 2, 5, 3, 1 }, Enumerable.Range(0, 8).Select(i => { untilNextLoad(); return active; }).ToArray());
 	}
 
 	[Fact]
