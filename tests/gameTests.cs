@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts from an empty world in the example's menu; the player stands unless a test walks.
-public class jobTests {
+public class gameTests {
 	globalManager manager = exampleScenes.start();
 
 	int active => SceneManager.GetActiveScene().buildIndex;
